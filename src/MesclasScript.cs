@@ -31,7 +31,7 @@ public class MesclasScript : MonoBehaviour
             // Once the quest ends, contador counts up and the Winner scene loads after about 5
             // seconds; the 5f bound is checked before the increment, so the first frame past it
             // triggers the load.
-            if (FindObjectOfType<Npc001>().termAFase && contador <= 5f)
+            if (FindObjectOfType<Npc001>().termAFase && contador > 5f)
             {
                 SceneManager.LoadScene("Winner");
             }
