@@ -4,8 +4,8 @@ using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
 
-// One test a job of ../shared/jobs.md, through the scripts as the example builds and runs them.
-public class JobTests
+// The scripts in src/, run as the example builds and runs them.
+public class JogoTests
 {
     static T Achar<T>() where T : Component => Object.FindObjectOfType<T>();
 
@@ -26,7 +26,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job1_RunAndTurn()
+    public void RunAndTurn()
     {
         var jogo = GamePlay();
         var p = Achar<PlayerBahaviour>();
@@ -42,7 +42,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job2_JumpOnlyFromGroundAndOffLadder()
+    public void JumpOnlyFromGroundAndOffLadder()
     {
         var jogo = GamePlay();
         var p = Achar<PlayerBahaviour>();
@@ -62,7 +62,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job3_OnlyThePlayerCollectsAnItem()
+    public void OnlyThePlayerCollectsAnItem()
     {
         var jogo = GamePlay();
         Missao(jogo);
@@ -75,7 +75,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job4_QuestDialogue()
+    public void QuestDialogue()
     {
         var jogo = GamePlay();
         var npc = Achar<Npc001>();
@@ -99,7 +99,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job5_ClockRollsOverAndStopsAtTheLastItem()
+    public void ClockRollsOverAndStopsAtTheLastItem()
     {
         var jogo = GamePlay();
         var npc = Missao(jogo);
@@ -117,7 +117,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job6_WinnerLoadsAboutFiveSecondsAfterTheQuest()
+    public void WinnerLoadsAboutFiveSecondsAfterTheQuest()
     {
         var jogo = GamePlay();
         Missao(jogo).contagemMissao = 4;
@@ -130,7 +130,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job7_WinnerShowsTheTimeThenTheCredits()
+    public void WinnerShowsTheTimeThenTheCredits()
     {
         PlayerPrefs.SetFloat("Minutos", 2);
         PlayerPrefs.SetFloat("Segundos", 7);
@@ -141,7 +141,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job8_CancelLeavesTheCreditsThenQuits()
+    public void CancelLeavesTheCreditsThenQuits()
     {
         var jogo = new Jogo("Creditos");
         Assert.Equal("[MainMenu]", jogo.Ler("Cancel"));
@@ -152,7 +152,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job9_MenuButtons()
+    public void MenuButtons()
     {
         var jogo = new Jogo();
         Assert.Equal("[GamePlay]", jogo.Ler("click Jogar")[..10]);
